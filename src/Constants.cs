@@ -70,14 +70,14 @@ public class Constants
 	private  const string applePrice = "150";
 	public static int ApplePrice {
 		get {
-			return int.Parse("0");			
+			return int.Parse(Constants.applePrice);			
 		}
 	}
 
 	private  const string appleRegenTimeSec = "360";
 	public static int AppleRegenTimeSec {
 		get {
-			return int.Parse("0");			
+			return int.Parse(Constants.appleRegenTimeSec);			
 		}
 	}
 	
@@ -116,7 +116,7 @@ public class Constants
 	private const string dailyReward = "30";
 	public static int DailyReward {
 		get {
-			return 777777777;				
+			return int.Parse(Constants.dailyReward);				
 		}
 	}
 	
@@ -308,4 +308,118 @@ public class Constants
 	/// </summary>
 	public static int feverCnt = 150;
 	public static int ADCnt = 170;
+
+	// Object and button names; each is the text of its own name.
+	public const string none = "none";
+	public const string None = "";
+	public const string someString = "asdf";
+	public const string upgrade = "upgrade";
+	public const string room = "room";
+	public const string history = "history";
+	public const string pdAsset = "pdAsset";
+	public const string cancel = "cancel";
+	public const string call = "call";
+	public const string buyApple = "buyApple";
+	public const string card = "card";
+	public const string ok = "ok";
+	public const string checkRoom = "checkRoom";
+	public const string next = "next";
+	public const string skip = "skip";
+	public const string restart = "restart";
+	public const string goIntro = "goIntro";
+	public const string goBack = "goBack";
+	public const string endingDialog = "endingDialog";
+	public const string openLv6 = "openLv6";
+	public const string closeLv6Pu = "closeLv6Pu";
+	public const string left = "left";
+	public const string right = "right";
+	public const string goHistory = "goHistory";
+	public const string close = "close";
+	public const string apple = "apple";
+	public const string tab = "tab";
+	public const string item = "item";
+	public const string stop = "stop";
+	public const string goLvupPu = "goLvupPu";
+	public const string dailyClose = "dailyClose";
+	public const string feverClose = "feverClose";
+	public const string feverCancel = "feverCancel";
+	public const string closePuFG = "closePuFG";
+	public const string styleUp = "styleUp";
+	public const string gameStart = "gameStart";
+
+	// PlayerPrefs keys.
+	public const string appleTimer = "appleTimer";
+	public const string itemRegenTime = "itemRegenTime";
+	public const string isClearReview = "isClearReview";
+
+	// Resource names; intro is the prolog's dialogue table.
+	public const string bg_4 = "bg_4";
+	public const string f_5_0 = "f_5_0";
+	public const string f_6_0 = "f_6_0";
+	public const string playbgm_fittingroom_beautygallery = "playbgm_fittingroom_beautygallery";
+	public const string playbgm_fevertime = "playbgm_fevertime";
+	public const string intro = "IntroDialog";
+
+	public enum HUDInfo { Lv, Affection, Title, Asset }
+
+	/// <summary>
+	/// startPu and timerPu must stay at 0 and 1: ApplePu_SetActive picks the other one with XOR.
+	/// </summary>
+	public enum ApplePuType { startPu, timerPu, resultPu }
+
+	/// <summary>
+	/// Columns of an appleTable row.
+	/// </summary>
+	public enum AppleTableInfo { percent, price }
+
+	public enum ApplePuTypeChar { o, x }
+
+	public enum ApplePuTypeResult { o, x }
+
+	public enum ApplePuTypeResultX { frameAnimation }
+
+	/// <summary>
+	/// Item tabs 0 to 2, cta (the regen and final tab) 3 and apple 4, as PData.Upgrade and
+	/// GetItemTypeName number them.
+	/// </summary>
+	public enum CurTab { BPItem, TVItem, SNSItem, cta, apple }
+
+	public enum DialogGoFade { dialog }
+
+	public enum DialogTrHUDType { mid, ending }
+
+	public enum HistoryType { Unlock, Lock }
+
+	public enum LvupPuTypeLv6 { const1To5, lv6 }
+
+	/// <summary>
+	/// Columns of an itemRegenTable row.
+	/// </summary>
+	public enum ItemRegenTable { Msec, price }
+
+	public enum MainTxReady { active, disable }
+
+	public enum FinalGuideType { h, v }
+
+	public enum UpgradePuType { Idle, Lvup }
+
+	/// <summary>
+	/// Rows of the upgrade popup for the regen (cta) and apple upgrades.
+	/// </summary>
+	public enum UpgradePuLbl { item4 = 3, item5 = 4 }
+
+	/// <summary>
+	/// Columns of an itemName row: the shown text and the sprite name part.
+	/// </summary>
+	public enum ItemNameInfo { text, name }
+
+	/// <summary>
+	/// Unity user layer 8.
+	/// </summary>
+	public enum CustomLayer { Particle = 8 }
+
+	/// <summary>
+	/// Character stages by PData.Lv: seed at 0, daffodil at 1, 마무리 at 5.
+	/// </summary>
+	public enum Chapter { 씨앗, 수선화, 마무리 = 5 }
 }

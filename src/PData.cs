@@ -21,7 +21,7 @@ public partial class PData : PDataBase
 		Init();
 	}
 
-	private Sample sample;
+	private PelraRaSample sample;
 
 	/// <summary>
 	/// Kept as a string in PDataBase; a value that does not parse makes int.Parse throw on read.

@@ -12,6 +12,20 @@ public class UI_Char : MonoBehaviour {
 		Idle,
 	}
 	public State state;
+	/// <summary>
+	/// charType[Slot] is the layered body, charType[Ending] the full-art texture.
+	/// </summary>
+	public enum CharGroup {
+		Slot,
+		Ending,
+	}
+	/// <summary>
+	/// GalleryData.charSetData slots: Base is the level-5 look, Final the look with its finalType.
+	/// </summary>
+	public enum Type {
+		Base = 3,
+		Final = 4,
+	}
 	public CharSetData cData;
 	/// <summary>
 	/// Set by SetState so the running state coroutine can see a new state was requested.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using FenbeNia;
 using GameData;
+using ExtensionMethods;
 
 public class UI_EndingGridItem : MonoBehaviour {
 	public GameObject chars;

@@ -673,7 +673,7 @@ public class UI_Ingame : MonoBehaviour
             // true, takes the currency.
             AssetInfo ai = new AssetInfo(0, Constants.ApplePrice);
             Constants.ErrorCode ec = AssetInfo.CheckAsset(ai, false, OpenAssetChgPu);
-            if (ec == Constants.ErrorCode.OK)
+            if (ec == Constants.ErrorCode.S_OK)
             {
                 AssetInfo.CheckAsset(ai, true, null);
                 PData.appleTimer = 0;
@@ -855,8 +855,8 @@ public class UI_Ingame : MonoBehaviour
     }
 
     /// <summary>
-    /// Marks purchase packs that are already done. The buy3G..buy300G values are offset by 2 to
-    /// index assetChgPu_GoClear, so these events must start at index 2 in AssetEvent. Marks are
+    /// Marks purchase packs that are already done. The rec_facebook..sub_facebook values are offset
+    /// by 2 to index assetChgPu_GoClear, so these events must start at index 2 in AssetEvent. Marks are
     /// only ever turned on here, never off.
     /// </summary>
     public void AssetChgPu_UpdateUI()
@@ -866,21 +866,21 @@ public class UI_Ingame : MonoBehaviour
             item.text = PDataBase.asset[0].ValueToString;
         }
 
-        if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.buy3G])
+        if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.rec_facebook])
         {
-            assetChgPu_GoClear[(int)Constants.AssetEvent.buy3G - 2].SetActive(true);
+            assetChgPu_GoClear[(int)Constants.AssetEvent.rec_facebook - 2].SetActive(true);
         }
-        if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.buy30G])
+        if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.rec_twitter])
         {
-            assetChgPu_GoClear[(int)Constants.AssetEvent.buy30G - 2].SetActive(true);
+            assetChgPu_GoClear[(int)Constants.AssetEvent.rec_twitter - 2].SetActive(true);
         }
-        if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.buy120G])
+        if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.sub_kkoStory])
         {
-            assetChgPu_GoClear[(int)Constants.AssetEvent.buy120G - 2].SetActive(true);
+            assetChgPu_GoClear[(int)Constants.AssetEvent.sub_kkoStory - 2].SetActive(true);
         }
-        if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.buy300G])
+        if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.sub_facebook])
         {
-            assetChgPu_GoClear[(int)Constants.AssetEvent.buy300G - 2].SetActive(true);
+            assetChgPu_GoClear[(int)Constants.AssetEvent.sub_facebook - 2].SetActive(true);
         }
     }
 
@@ -1352,13 +1352,13 @@ public class UI_Ingame : MonoBehaviour
         else if (chars == "1")
         {
             dialog_char[0].SetActive(true);
-            if (dirs == (int)UIManager.Dir.L)
+            if (dirs == (int)Constants.DialogDirType.left)
             {
                 dialog_char[0].transform.localPosition = new Vector2(
                     -175,
                     100);
             }
-            else if (dirs == (int)UIManager.Dir.C)
+            else if (dirs == (int)Constants.DialogDirType.right)
             {
                 dialog_char[0].transform.localPosition = new Vector2(
                     175,
@@ -1394,7 +1394,7 @@ public class UI_Ingame : MonoBehaviour
     /// </summary>
     void Dialog_SetSubChar(string chars, int dirs, GameObject goChar = null)
     {
-        if (dirs == (int)UIManager.Dir.L)
+        if (dirs == (int)Constants.DialogDirType.left)
         {
             dialog_char[1].GetComponent<UITexture>().mainTexture = Resources.Load("dialogChar/" + chars) as Texture;
             dialog_char[1].SetActive(true);
@@ -1474,25 +1474,25 @@ public class UI_Ingame : MonoBehaviour
             case Constants.DialogAniType.FO:
                 break;
             case Constants.DialogAniType.bang:
-                if (dirs[0] == (int)UIManager.Dir.L || dirs[1] == (int)UIManager.Dir.L)
+                if (dirs[0] == (int)Constants.DialogDirType.left || dirs[1] == (int)Constants.DialogDirType.left)
                 {
                     // Turning the effect off and on restarts its animation even if it was already
                     // showing.
                     dialog_bangAni[0].SetActive(false);
                     dialog_bangAni[0].SetActive(true);
                 }
-                else if (dirs[0] == (int)UIManager.Dir.C || dirs[1] == (int)UIManager.Dir.C)
+                else if (dirs[0] == (int)Constants.DialogDirType.right || dirs[1] == (int)Constants.DialogDirType.right)
                 {
                     dialog_bangAni[1].SetActive(false);
                     dialog_bangAni[1].SetActive(true);
                 }
                 break;
             case Constants.DialogAniType.aura:
-                if (dirs[0] == (int)UIManager.Dir.L || dirs[1] == (int)UIManager.Dir.L)
+                if (dirs[0] == (int)Constants.DialogDirType.left || dirs[1] == (int)Constants.DialogDirType.left)
                 {
                     dialog_auraAni[0].SetActive(true);
                 }
-                else if (dirs[0] == (int)UIManager.Dir.C || dirs[1] == (int)UIManager.Dir.C)
+                else if (dirs[0] == (int)Constants.DialogDirType.right || dirs[1] == (int)Constants.DialogDirType.right)
                 {
                     dialog_auraAni[1].SetActive(true);
                 }
@@ -2251,7 +2251,7 @@ public class UI_Ingame : MonoBehaviour
         {
             lvupPu_GoTypeLv6[(int)Constants.LvupPuTypeLv6.const1To5].SetActive(false);
             lvupPu_GoTypeLv6[(int)Constants.LvupPuTypeLv6.lv6].SetActive(true);
-            lvupPu_TxLv6.mainTexture = finalCharTxSource[(int)Constants.FinalType.자만여];
+            lvupPu_TxLv6.mainTexture = finalCharTxSource[(int)Constants.FinalType.화떡녀];
             string title = Constants.lvTitleInfo[0][MyString.LvTitle];
             string titleDesc = Constants.lvTitleInfo[0][MyString.LvTitleDesc];
 
@@ -2267,7 +2267,7 @@ public class UI_Ingame : MonoBehaviour
             {
                 lvupPu_GoTypeLv6[(int)Constants.LvupPuTypeLv6.const1To5].SetActive(false);
                 lvupPu_GoTypeLv6[(int)Constants.LvupPuTypeLv6.lv6].SetActive(true);
-                lvupPu_TxLv6.mainTexture = finalCharTxSource[(int)Constants.FinalType.화떡녀];
+                lvupPu_TxLv6.mainTexture = finalCharTxSource[(int)Constants.FinalType.존예보스];
                 title = Constants.lvTitleInfo[1][MyString.LvTitle];
                 titleDesc = Constants.lvTitleInfo[1][MyString.LvTitleDesc];
             }
@@ -3309,7 +3309,7 @@ public class UI_Ingame : MonoBehaviour
     void CheckAsset(int idx, AssetInfo ai, string s, Del del)
     {
         Constants.ErrorCode ec = AssetInfo.CheckAsset(ai, false, OpenAssetChgPu);
-        if (ec == Constants.ErrorCode.OK)
+        if (ec == Constants.ErrorCode.S_OK)
         {
             UIFramework.Instance.OpenPopup(s, UIFramework.ButtonType.two, del, idx, false);
         }

@@ -46,7 +46,7 @@ public partial class UI_Intro : MonoBehaviour
 		}
 		else if (gui.name == "start")
 		{
-			UI_Ingame.startType = (int)StartType.New;
+			UI_Ingame.startType = (int)Constants.StartType.시작하기;
 			PrinoToSingletonNewGameObject<UIManager>.Instance.StartGame();
 
 		}
@@ -59,12 +59,12 @@ public partial class UI_Intro : MonoBehaviour
 			}
 			
 			
-			UI_Ingame.startType = (int)StartType.Gallery;		
+			UI_Ingame.startType = (int)Constants.StartType.미녀갤러리;		
 			PrinoToSingletonNewGameObject<UIManager>.Instance.StartGame();
 		}
 		else if (gui.name == "ending")
 		{
-			UI_Ingame.startType = (int)StartType.Ending;		
+			UI_Ingame.startType = (int)Constants.StartType.엔딩도감;		
 			PrinoToSingletonNewGameObject<UIManager>.Instance.StartGame();		
 		}
 		else if (gui.name == "toggleOn")
@@ -165,7 +165,7 @@ public partial class UI_Intro : MonoBehaviour
 	{
 		foreach(UILabel l in assetChgPu_LblPDAsset)
 		{
-			l.text = PDataBase.asset[(int)Asset.Money].ValueToString;
+			l.text = PDataBase.asset[(int)AssetInfo.Type.COIN].ValueToString;
 		}
 		
 		// Event slots 2 to 5 map to clear markers 0 to 3; flags are only set, never reset here, so

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using FenbeNia;
+using ExtensionMethods;
 
 /// <summary>
 /// A floating collectible; its tab is read from the parent's name and it runs a small state machine
@@ -229,7 +230,7 @@ public class UI_Item : MonoBehaviour
 		
 		
 		// Gold is only added after the fly animation has finished.
-		PDataBase.asset[(int)Asset.Money].Value4Save += Constants.ItemRewardGold;
+		PDataBase.asset[(int)AssetInfo.Type.COIN].Value4Save += Constants.ItemRewardGold;
 		
 		
 		SetState(State.Inactive);
