@@ -20,7 +20,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Host.Reset();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"))).FullName;
 		Application.targetFrameRate = -1;
 		Debug.isDebugBuild = false;
 		PDataBase.Init();
@@ -60,6 +60,7 @@ public abstract class GameTest : IDisposable
 		UIFramework framework = go.AddComponent<UIFramework>();
 		Wire(framework);
 		framework.label.AddComponent<UILabel>();
+		framework.popup.SetActive(false);
 		go.SetActive(true);
 		return framework;
 	}
@@ -77,9 +78,15 @@ public abstract class GameTest : IDisposable
 		target.SendMessage("OnClick", button);
 	}
 
-	protected static T Get<T>(object owner, string field)
+	/// <summary>What the engine logged while the action ran.</summary>
+	protected static string Log(Action action)
 	{
-		return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return log.ToString();
 	}
 
 	#region Scene building

@@ -16,6 +16,8 @@ public abstract class IngameTest : GameTest
 	/// <summary>Builds the scene and runs its first frame (UI_Ingame.Start).</summary>
 	protected UI_Ingame StartIngame(Constants.StartType startType = Constants.StartType.시작하기)
 	{
+		// Scene 0 has booted: its singletons and the UI manager are there.
+		new GameObject("UIManager").AddComponent<UIManager>();
 		LoadTables();
 		UI_Ingame.startType = (int)startType;
 		framework = MakeFramework();
@@ -59,8 +61,7 @@ public abstract class IngameTest : GameTest
 
 		foreach (UI_Ingame.Panel panel in Enum.GetValues(typeof(UI_Ingame.Panel)))
 			Child(ui.goPanel, "Panel_" + panel).SetActive(false);
-		Child(root, "kkoShareSet");
-		Child(GameObject.Find("kkoShareSet"), "share");
+		Child(Child(root, "kkoShareSet"), "share");
 		Child(ui.dialog_TrHUDType.gameObject, "mid");
 		Child(ui.dialog_TrHUDType.gameObject, "ending");
 		ui.dialog_GoFade[0].AddComponent<TweenAlpha>().duration = 0.2f;
@@ -84,11 +85,22 @@ public abstract class IngameTest : GameTest
 			b.AddComponent<Collider>();
 			b.AddComponent<UIButton>();
 		}
+		ui.main_GoPuDaily.SetActive(false);
 		ui.room_GoGrid.AddComponent<Animation>();
+		ui.applePu_GoType[(int)Constants.ApplePuType.resultPu].AddComponent<Animation>();
+		ui.ending_GoGrid.AddComponent<UIGrid>();
 
 		root.SetActive(true);
 		Host.Run(0);
 		return ui;
+	}
+
+	/// <summary>A returning player: prolog and tutorials done.</summary>
+	protected UI_Ingame Play(Constants.StartType startType = Constants.StartType.시작하기)
+	{
+		PDataBase.isClearProlog = true;
+		for (int i = 0; i < PDataBase.isClearTutorial.Length; i++) PDataBase.isClearTutorial[i] = true;
+		return StartIngame(startType);
 	}
 
 	protected static GameObject Child(GameObject parent, string name)

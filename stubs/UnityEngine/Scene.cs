@@ -289,6 +289,8 @@ namespace UnityEngine
 		internal static void RunFrame()
 		{
 			frame++;
+			// What the host destroyed between frames goes before anything starts.
+			DestroyPending();
 			for (int pass = 0; pass < 10; pass++)
 			{
 				List<MonoBehaviour> fresh = Behaviours().Where(mb => mb.awoken && !mb.started && mb.enabled).ToList();
@@ -310,10 +312,14 @@ namespace UnityEngine
 				if (mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Invoke(mb, "OnGUI");
 			}
 			RunCoroutines(true);
-			foreach (Object obj in pendingDestroy.ToList()) DestroyImmediate(obj);
-			pendingDestroy.Clear();
+			DestroyPending();
 		}
 
-		static void DestroyImmediate(Object obj) { Object.DestroyImmediate(obj); }
+		static void DestroyPending()
+		{
+			List<Object> pending = pendingDestroy.ToList();
+			pendingDestroy.Clear();
+			foreach (Object obj in pending) Object.DestroyImmediate(obj);
+		}
 	}
 }
