@@ -22,7 +22,7 @@ public static class Program
 
 		// The player writes PlayerPrefs on quit.
 		PlayerPrefs.Save();
-		Debug.Log("Levels requested: " + string.Join(", ", Host.RequestedLevels));
+		Debug.Log("Language: " + Localization.language + ", levels requested: " + string.Join(", ", Host.RequestedLevels));
 		return 0;
 	}
 }

@@ -59,6 +59,13 @@ public class ShopTests : GameTest
 		Assert.Equal(Localization.Get("text74"), framework.label.GetComponent<UILabel>().text);
 	}
 
+	/// <summary>Taps a button of the plug-in sample's screen.</summary>
+	static void Tap(string label)
+	{
+		Host.ClickGUI(label);
+		Host.Run(0);
+	}
+
 	[Fact]
 	public void CloudSaveLogsInSavesAndLoadsTheDataWithItsDate()
 	{
@@ -71,12 +78,12 @@ public class ShopTests : GameTest
 		CloudSaveManager.ActionGameLoadSuccess += onLoad;
 		try
 		{
-			CloudSaveManager cloud = CloudSaveManager.Instance;
-			cloud.Login();
-			cloud.Load();
-			cloud.Save("[\"data1\"]");
+			new GameObject("sample").AddComponent<PelraRaSample>();
 			Host.Run(0);
-			cloud.Load();
+			Tap("Login");
+			Tap("LoadGame");
+			Tap("SaveGame");
+			Tap("LoadGame");
 		}
 		finally
 		{
@@ -85,7 +92,7 @@ public class ShopTests : GameTest
 			CloudSaveManager.ActionGameLoadSuccess -= onLoad;
 		}
 
-		Assert.Equal(new[] { "login True", "empty", "[\"data1\"] " + DateTime.Now.ToString("MM/dd/yyyy") }, events);
+		Assert.Equal(new[] { "login True", "empty", "[\"data1\",\"data2\",\"data3\"] " + DateTime.Now.ToString("MM/dd/yyyy") }, events);
 	}
 
 	[Fact]

@@ -7,9 +7,9 @@ using UnityEngine;
 
 public static class BC21ADLib
 {
-	public enum Domain { _7DAY, _21G, QUIZ, _1SEC }
+	public enum Domain { _21G }
 
-	public enum Orientation { portrait, landscape }
+	public enum Orientation { portrait }
 
 	public enum AniType { none }
 

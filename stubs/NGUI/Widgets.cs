@@ -112,17 +112,16 @@ public class UICamera : MonoBehaviour
 	public bool useTouch = true;
 }
 
+/// <summary>No frames are drawn, so the animation always stands at its first frame.</summary>
 public class UISpriteAnimation : MonoBehaviour
 {
-	public int frameIndex;
-
-	public void ResetToBeginning() { frameIndex = 0; }
+	public void ResetToBeginning() { }
 }
 
+/// <summary>No frames are drawn, so the animation always stands at its first frame.</summary>
 public class UI2DSpriteAnimation : MonoBehaviour
 {
 	public Sprite[] frames = new Sprite[0];
-	public int frameIndex;
 
-	public void ResetToBeginning() { frameIndex = 0; }
+	public void ResetToBeginning() { }
 }

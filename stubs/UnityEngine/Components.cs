@@ -1,7 +1,6 @@
 // Stand-in for Unity's built-in components and immediate GUI: Collider, Camera, Animation,
 // AudioSource, GUI and GUILayout (a button answers true in the frame the host clicked its label).
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -29,13 +28,12 @@ namespace UnityEngine
 		public float speed = 1;
 	}
 
-	/// <summary>Keeps the play state of its clips; nothing is animated.</summary>
+	/// <summary>Nothing is animated; the clip is blank.</summary>
 	public class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
 		public AnimationClip clip = new AnimationClip();
-		public bool isPlaying { get; private set; }
 
 		public AnimationState this[string name]
 		{
@@ -46,8 +44,8 @@ namespace UnityEngine
 			}
 		}
 
-		public bool Play() { isPlaying = true; return true; }
-		public void Stop() { isPlaying = false; }
+		public bool Play() { return true; }
+		public void Stop() { }
 		public void Rewind() { foreach (AnimationState s in states.Values) s.normalizedTime = 0; }
 		public void Sample() { }
 	}

@@ -198,7 +198,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -231,8 +231,6 @@ namespace UnityEngine
 		{
 			return children.FirstOrDefault(t => t.name == name);
 		}
-
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
 	public class Behaviour : Component

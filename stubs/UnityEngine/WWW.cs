@@ -38,8 +38,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone { get { return request.IsCompleted; } }
-
 		internal void WaitDone()
 		{
 			try { request.Wait(); }
