@@ -40,6 +40,7 @@ public abstract class GameTest : IDisposable
 	{
 		List<Exception> thrown = Host.Exceptions.ToList();
 		Host.Reset();
+		Directory.Delete(Application.persistentDataPath, true);
 		if (thrown.Count > 0) throw new AggregateException("the scripts threw", thrown);
 	}
 
