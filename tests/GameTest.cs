@@ -67,11 +67,9 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>What NGUI does for a tap: OnClick(button) sent to the target's object.</summary>
-	protected static GameObject Click(Component target, string button)
+	protected static void Click(Component target, string button)
 	{
-		GameObject gui = new GameObject(button);
-		target.SendMessage("OnClick", gui);
-		return gui;
+		Click(target, new GameObject(button));
 	}
 
 	protected static void Click(Component target, GameObject button)
@@ -125,7 +123,7 @@ public abstract class GameTest : IDisposable
 		return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) || typeof(Texture).IsAssignableFrom(t);
 	}
 
-	protected static object Make(Type type, string name, Transform parent)
+	static object Make(Type type, string name, Transform parent)
 	{
 		if (typeof(Texture).IsAssignableFrom(type)) return new Texture2D { name = name };
 		GameObject go = new GameObject(name);
@@ -133,9 +131,7 @@ public abstract class GameTest : IDisposable
 		if (type == typeof(GameObject)) return go;
 		if (type == typeof(Transform)) return go.transform;
 		if (type == typeof(UI_Char)) return MakeChar(go, 0);
-		Component c = go.AddComponent(type);
-		if (c is UITweener) ((UITweener)c).duration = 0.1f;
-		return c;
+		return go.AddComponent(type);
 	}
 
 	/// <summary>A character with its panel, body parts and walking tween.</summary>

@@ -302,17 +302,20 @@ namespace UnityEngine
 					Invoke(mb, "Start");
 				}
 			}
-			foreach (MonoBehaviour mb in Behaviours())
-			{
-				if (mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Invoke(mb, "Update");
-			}
+			SendToStarted("Update");
 			RunCoroutines(false);
-			foreach (MonoBehaviour mb in Behaviours())
-			{
-				if (mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Invoke(mb, "OnGUI");
-			}
+			SendToStarted("OnGUI");
 			RunCoroutines(true);
 			DestroyPending();
+		}
+
+		/// <summary>The message goes to each started behaviour that is still enabled and active.</summary>
+		static void SendToStarted(string message)
+		{
+			foreach (MonoBehaviour mb in Behaviours())
+			{
+				if (mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Invoke(mb, message);
+			}
 		}
 
 		static void DestroyPending()
