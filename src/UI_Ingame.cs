@@ -209,29 +209,29 @@ public class UI_Ingame : MonoBehaviour
 
         // The upgrade, room, history and asset buttons are shared HUD buttons. They are handled
         // before the per-panel dispatch, so they work on any panel. Each waits until the character
-        // is Idle, so a panel cannot open while a move animation is running.
+        // is back to wandering (AutoMove), so a panel cannot open while it walks to an item.
         if (gui.name == Constants.None)
         {
 
         }
         else if (gui.name == Constants.upgrade)
         {
-            if (FindObjectOfType<UI_Char>().state != UI_Char.State.Idle) return;
+            if (FindObjectOfType<UI_Char>().state != UI_Char.State.AutoMove) return;
             InitPanel(Panel.upgradePu);
         }
         else if (gui.name == Constants.room)
         {
-            if (FindObjectOfType<UI_Char>().state != UI_Char.State.Idle) return;
+            if (FindObjectOfType<UI_Char>().state != UI_Char.State.AutoMove) return;
             InitPanel(Panel.room);
         }
         else if (gui.name == Constants.history)
         {
-            if (FindObjectOfType<UI_Char>().state != UI_Char.State.Idle) return;
+            if (FindObjectOfType<UI_Char>().state != UI_Char.State.AutoMove) return;
             InitPanel(Panel.history, PData.beautyLine);
         }
         else if (gui.name == Constants.pdAsset)
         {
-            if (FindObjectOfType<UI_Char>().state != UI_Char.State.Idle) return;
+            if (FindObjectOfType<UI_Char>().state != UI_Char.State.AutoMove) return;
             InitPanel(Panel.assetChgPu);
         }
         else if (gui.name.Contains("asdf"))
@@ -2420,7 +2420,7 @@ public class UI_Ingame : MonoBehaviour
         }
         else if (gui.name == Constants.apple)
         {
-            if (FindObjectOfType<UI_Char>().state != UI_Char.State.Idle) return;
+            if (FindObjectOfType<UI_Char>().state != UI_Char.State.AutoMove) return;
             if (PData.itemData[curTab].IsMaxExp()) return;
             InitPanel(Panel.applePu);
         }
@@ -2434,7 +2434,7 @@ public class UI_Ingame : MonoBehaviour
                 return;
             }
 
-            if (FindObjectOfType<UI_Char>().state != UI_Char.State.Idle)
+            if (FindObjectOfType<UI_Char>().state != UI_Char.State.AutoMove)
             {
                 SetEnableTabBtnGrid(false);
                 return;

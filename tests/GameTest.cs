@@ -139,7 +139,6 @@ public abstract class GameTest : IDisposable
 	{
 		go.AddComponent<UIPanel>().depth = depth;
 		UI_Char c = go.AddComponent<UI_Char>();
-		c.state = UI_Char.State.Idle;
 		Wire(c);
 		c.charType[1].AddComponent<UITexture>();
 		c.character.AddComponent<TweenPosition>().enabled = false;

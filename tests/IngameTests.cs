@@ -28,19 +28,36 @@ public class IngameTests : IngameTest
 		Assert.Equal(Constants.ItemRewardGold, PDataBase.asset[0].Value);
 	}
 
+	[Fact]
+	public void HUDWaitsForTheWalkToAnItemThenAnswers()
+	{
+		Play();
+		Host.Run(1f);
+		UI_Item item = ui.main_tabs[0].GetComponentsInChildren<UI_Item>().First();
+
+		Click(ui, item.transform.GetChild(0).gameObject);
+		Click(ui, Constants.upgrade);
+		Assert.Equal(UI_Ingame.Panel.main, ui.curPanel);
+
+		Host.Run(1.2f);
+		Click(ui, Constants.upgrade);
+		Assert.Equal(UI_Ingame.Panel.upgradePu, ui.curPanel);
+		Click(UIManager.Instance, Constants.close);
+		Click(ui, ui.main_tabBtnGrid.GetChild(1).gameObject);
+		Assert.Equal(1, ui.curTab);
+	}
+
 	/// <summary>Fills each item tab, picks card 1 in its popup, then styles up in the room.</summary>
 	void LevelUpThroughRoom()
 	{
 		for (int tab = 0; tab < 3; tab++)
 		{
 			PData.itemData[tab].Exp = Tables.lvTable[PData.Lv].ReqBP;
-			ui.main_char.state = UI_Char.State.Idle;
 			Click(ui, ui.main_tabBtnGrid.GetChild(tab).gameObject);
 			Assert.Equal(UI_Ingame.Panel.cardPu, ui.curPanel);
 			Click(ui, Constants.card + 1);
 			Click(ui, Constants.ok);
 		}
-		ui.main_char.state = UI_Char.State.Idle;
 		Click(ui, Constants.room);
 		Assert.True(ui.room_GoBtn.activeSelf);
 		Click(ui, Constants.styleUp);
@@ -93,7 +110,6 @@ public class IngameTests : IngameTest
 		PData.Lv = 1;
 		PDataBase.asset[0].Value = 200;
 		Play();
-		ui.main_char.state = UI_Char.State.Idle;
 		Click(ui, Constants.apple);
 		Assert.True(ui.applePu_GoType[(int)Constants.ApplePuType.startPu].activeSelf);
 
@@ -104,7 +120,6 @@ public class IngameTests : IngameTest
 		Assert.Equal(360, PlayerPrefs.GetInt(Constants.appleTimer));
 
 		Click(UIManager.Instance, Constants.close);
-		ui.main_char.state = UI_Char.State.Idle;
 		Click(ui, Constants.apple);
 		Assert.True(ui.applePu_GoType[(int)Constants.ApplePuType.timerPu].activeSelf);
 		Assert.Equal("150", ui.applePu_LblTimerPu[1].text);
@@ -120,7 +135,6 @@ public class IngameTests : IngameTest
 	{
 		PDataBase.asset[0].Value = 150;
 		Play();
-		ui.main_char.state = UI_Char.State.Idle;
 		Click(ui, Constants.upgrade);
 		Click(ui, Constants.upgrade + 0);
 		PopupOk();
@@ -182,7 +196,6 @@ public class IngameTests : IngameTest
 	{
 		Play();
 		PDataBase.isClearTutorial[(int)Constants.Tutorial.room] = false;
-		ui.main_char.state = UI_Char.State.Idle;
 		Click(ui, Constants.room);
 		Assert.Equal(UI_Ingame.Panel.tutorial, ui.curPanel);
 		Assert.Equal(Localization.Get("text30"), ui.tutorial_LblMent[1].text);
@@ -193,7 +206,6 @@ public class IngameTests : IngameTest
 		Assert.Equal(UI_Ingame.Panel.room, ui.curPanel);
 
 		Click(ui, Constants.goBack);
-		ui.main_char.state = UI_Char.State.Idle;
 		Click(ui, Constants.room);
 		Assert.Equal(UI_Ingame.Panel.room, ui.curPanel);
 	}
