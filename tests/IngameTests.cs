@@ -95,6 +95,7 @@ public class IngameTests : IngameTest
 		Host.Run(0.1f);
 		Assert.Equal(lines[1].line, ui.dialog_LblLine.text);
 		Assert.True(ui.dialog_char[2].activeSelf);
+		Assert.Equal(lines[1].char2, ui.dialog_char[2].GetComponent<UITexture>().mainTexture.name);
 
 		Click(ui, Constants.next);
 		Host.Run(0.5f);

@@ -29,13 +29,13 @@ namespace UnityEngine
 	{
 		static readonly string[] textExtensions = { ".txt", ".xml", ".csv", ".json", ".bytes" };
 
-		/// <summary>The text asset at the path, or null when there is none.</summary>
+		/// <summary>The text asset at the path; where there is none, a blank Texture2D named after the path, as art.</summary>
 		public static Object Load(string path)
 		{
 			string dir = Path.Combine(Directory.GetCurrentDirectory(), "Assets", "Resources", Path.GetDirectoryName(path));
 			string file = !Directory.Exists(dir) ? null : Directory.GetFiles(dir, Path.GetFileName(path) + ".*")
 				.FirstOrDefault(f => textExtensions.Contains(Path.GetExtension(f)));
-			if (file == null) return null;
+			if (file == null) return new Texture2D { name = Path.GetFileName(path) };
 			return new TextAsset { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file) };
 		}
 
