@@ -35,7 +35,7 @@ namespace UnityEngine
 			string dir = Path.Combine(Directory.GetCurrentDirectory(), "Assets", "Resources", Path.GetDirectoryName(path));
 			string file = !Directory.Exists(dir) ? null : Directory.GetFiles(dir, Path.GetFileName(path) + ".*")
 				.FirstOrDefault(f => textExtensions.Contains(Path.GetExtension(f)));
-			if (file == null) return new Texture2D { name = Path.GetFileName(path) };
+			if (file == null) return Load<Texture2D>(path);
 			return new TextAsset { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file) };
 		}
 
