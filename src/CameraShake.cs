@@ -32,9 +32,9 @@ public class CameraShake : MonoBehaviour {
             pos.y = Random.Range(-shakeSense, shakeSense);
             pos.z = Random.Range(-shakeSense, shakeSense);
 
-            // Offsets accumulate frame after frame, up to 1 unit per axis each frame for 2
+            // Each frame takes a new offset of up to 1 unit per axis from the rest position, for 2
             // seconds. The final line snaps the camera back.
-            transform.localPosition += pos;
+            transform.localPosition = myLocalPosition + pos;
 
             yield return new WaitForEndOfFrame();
         }

@@ -100,7 +100,7 @@ public class PelraRaPlugin : Singleton<PelraRaPlugin>
             yield return new WaitForSeconds(1f);
         }
 
-        if (ShowBanner == true)
+        if (ShowBanner == true && Android != null)
         {
             // An empty key tells the native banner view to leave that network out.
             if(BecomeSettings.Instance.BannerAdmobAPI == false)

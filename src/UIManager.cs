@@ -165,7 +165,9 @@ public class UIManager : UIManagerBase<UIManager> {
 		Debug.Log("OnTwitterAuth : " + res.IsSucceeded);
 		if(res.IsSucceeded) {
 			IsTwitterAuntifivated = true;
-			OnClick(new GameObject(lastGUIName));
+			GameObject gui = new GameObject(lastGUIName);
+			OnClick(gui);
+			Destroy(gui);
 		}
 		else {
 		}
@@ -306,7 +308,7 @@ public class UIManager : UIManagerBase<UIManager> {
 		AndroidJavaObject objActivity = classPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		
 		AndroidJavaClass classUri = new AndroidJavaClass("android.net.Uri");
-		AndroidJavaObject objIntent2 = new AndroidJavaObject("java.io.File", "file://storage/emulated/0/DCIM/Camera/" + fileName);
+		AndroidJavaObject objIntent2 = new AndroidJavaObject("java.io.File", "/storage/emulated/0/DCIM/Camera/" + fileName);
 		AndroidJavaObject objIntent = new AndroidJavaObject("android.content.Intent", new object[2]{"android.intent.ACTION_MEDIA_SCANNER_SCAN_FILE", classUri.CallStatic<AndroidJavaObject>("fromFile", objIntent2)});
 		objActivity.Call ("sendBroadcast", objIntent);
 

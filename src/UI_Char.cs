@@ -392,7 +392,7 @@ public class UI_Char : MonoBehaviour {
 			// 오른발
 			yield return new WaitForSeconds(stepTime / 2);
 
-            body[1].transform.localRotation = new Quaternion(0, 0, 0, 0);
+            body[1].transform.localRotation = Quaternion.identity;
             Prisalin.TweenResetStart(body_after[1].gameObject, false, idleTime / 2);
 			
 			// 왼발
@@ -410,7 +410,7 @@ public class UI_Char : MonoBehaviour {
 		_AutoMove(ref autoMoveDirX, ref autoMoveDirY);
 		yield return new WaitForSeconds(idleTime);
 		
-        body[1].transform.localRotation = new Quaternion(0, 0, 0, 0);
+        body[1].transform.localRotation = Quaternion.identity;
         Prisalin.TweenResetStart(body_after[1].gameObject, false, idleTime / 2);
 		
 		_AutoMove(ref autoMoveDirX, ref autoMoveDirY);

@@ -2820,9 +2820,11 @@ public class UI_Ingame : MonoBehaviour
         }
     }
 
+    Coroutine main_finalAddItem;
+
     /// <summary>
-    /// Switches main to the cta tab for the final stage and starts its item spawner. Level 6 or
-    /// higher also shows the level-up popup.
+    /// Switches main to the cta tab for the final stage and starts its item spawner, once however
+    /// often the final stage is shown. Level 6 or higher also shows the level-up popup.
     /// </summary>
     void Main_InitFinal()
     {
@@ -2834,7 +2836,7 @@ public class UI_Ingame : MonoBehaviour
         UpdateHUD();
 
         main_GoStop.SetActive(true);
-        StartCoroutine(Main_AddItem((int)Constants.CurTab.cta));
+        if (main_finalAddItem == null) main_finalAddItem = StartCoroutine(Main_AddItem((int)Constants.CurTab.cta));
         SetActiveCurTabItem();
 
 

@@ -86,8 +86,6 @@ public class UI_Item : MonoBehaviour
 			// Sprite names are one-based by level, e.g. level 0 hair gives "iteam_hair1".
 			GetComponentInChildren<UIButton>().normalSprite = name + (PData.itemData[idx].Lv + 1);
 		}
-		
-		StartCoroutine(FSMMain());
 	}
 	
 	IEnumerator FSMMain()
@@ -152,7 +150,7 @@ public class UI_Item : MonoBehaviour
 		
 		if (tp.from.x <= tp.to.x)
 		{
-			transform.localRotation = new Quaternion(0, 0, 0, 0);
+			transform.localRotation = Quaternion.identity;
 		}
 		else
 		{
@@ -194,7 +192,7 @@ public class UI_Item : MonoBehaviour
 		FindObjectOfType<UI_Ingame>().Main_UpdateInfo();
 		
 		
-		transform.localRotation = new Quaternion(0, 0, 0, 0);
+		transform.localRotation = Quaternion.identity;
 		
 		transform.GetChild(0).gameObject.SetActive(false);
 		

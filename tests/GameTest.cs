@@ -45,9 +45,9 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>The two scene singletons of scene 0, with every table loaded after one frame.</summary>
-	protected static XMLTableManager LoadTables(bool saveBackupFile = true)
+	protected static XMLTableManager LoadTables()
 	{
-		new GameObject("StorageManager").AddComponent<StorageManager>().saveBackupFile = saveBackupFile;
+		new GameObject("StorageManager").AddComponent<StorageManager>();
 		XMLTableManager tables = new GameObject("XMLTableManager").AddComponent<XMLTableManager>();
 		Host.Run(0);
 		return tables;

@@ -9,11 +9,15 @@ public class IngameTests : IngameTest
 {
 	static XMLTableManager Tables { get { return XMLTableManager.Instance; } }
 
+	static GameData.ItemData[] SavedItems() { return (GameData.ItemData[])StorageManager.GetSerializePData(PData.itemData); }
+
 	[Fact]
 	public void TappedItemIsCollectedAndAFullBarOpensTheCardPopup()
 	{
 		Play();
 		Host.Run(1f);
+		// Every fifth item made saves the items.
+		Assert.Equal(Constants.ItemMaxCnt, SavedItems()[0].Count);
 		UI_Item item = ui.main_tabs[0].GetComponentsInChildren<UI_Item>().First();
 		int pickup = Tables.itemTable[0].Exp;
 		PData.itemData[0].Exp = Tables.lvTable[0].ReqBP - pickup;
@@ -23,6 +27,8 @@ public class IngameTests : IngameTest
 		Assert.Equal(Tables.lvTable[0].ReqBP, PData.itemData[0].Exp);
 		Assert.Equal(0, PDataBase.asset[0].Value);
 		Assert.Equal(UI_Ingame.Panel.cardPu, ui.curPanel);
+		Assert.Equal(Constants.ItemMaxCnt - 1, SavedItems()[0].Count);
+		Assert.Equal(Quaternion.identity, item.transform.localRotation);
 
 		Host.Run(0.6f);
 		Assert.Equal(Constants.ItemRewardGold, PDataBase.asset[0].Value);
@@ -39,7 +45,13 @@ public class IngameTests : IngameTest
 		Click(ui, Constants.upgrade);
 		Assert.Equal(UI_Ingame.Panel.main, ui.curPanel);
 
-		Host.Run(1.2f);
+		// The walk and the wandering turn the body between mirrored and not, never to a zero rotation.
+		for (float end = Time.time + 1.2f; Time.time < end; )
+		{
+			Host.Run(0);
+			Quaternion body = ui.main_char.body[1].transform.localRotation;
+			Assert.NotEqual(0f, body.x * body.x + body.y * body.y + body.z * body.z + body.w * body.w);
+		}
 		Click(ui, Constants.upgrade);
 		Assert.Equal(UI_Ingame.Panel.upgradePu, ui.curPanel);
 		Click(UIManager.Instance, Constants.close);
@@ -177,6 +189,8 @@ public class IngameTests : IngameTest
 		Assert.True(PData.isOpenLv5);
 
 		Click(ui, Constants.closeLv6Pu);
+		Host.Run(1f);
+		Assert.Equal(PData.itemData[3].Count, ui.main_tabs[3].GetComponentsInChildren<UI_Item>().Length);
 		PData.itemData[3].Exp = bp;
 		Click(ui, Constants.stop);
 		Click(ui, Constants.goLvupPu);

@@ -208,6 +208,7 @@ public class UtilityTests : GameTest
 		Assert.Equal(Enumerable.Range(0, 10), Prisalin.GetRndOrderIdx(10).OrderBy(i => i));
 		Assert.Equal(new[] { true, false, false, true }, Prisalin.GetBitArray(Prisalin.SetBitArray(Prisalin.SetBitArray(0, 0), 3), 4));
 		Assert.Equal(1, Prisalin.GetRndChcIdx(new[] { 0, 10 }, 10));
+		Assert.Equal(-1, Prisalin.GetRndChcIdx(new[] { 0 }, 1));
 		Assert.Equal(4, Prisalin.GetCircularIdx(0, true, 4));
 		Assert.Equal(0, Prisalin.GetCircularIdx(4, false, 4));
 		Assert.Equal(3, Prisalin.GetCircularIdx(2, false, 4));
@@ -223,7 +224,12 @@ public class UtilityTests : GameTest
 		Host.Run(0);
 
 		shake.PlayCameraShake();
-		Host.Run(0.5f);
+		for (int frame = 0; frame < 15; frame++)
+		{
+			Host.Run(0);
+			Vector3 offset = camera.transform.localPosition - new Vector3(1, 2, 3);
+			Assert.All(new[] { offset.x, offset.y, offset.z }, o => Assert.InRange(o, -1f, 1f));
+		}
 		Assert.NotEqual(new Vector3(1, 2, 3), camera.transform.localPosition);
 		Host.Run(2f);
 		Assert.Equal(new Vector3(1, 2, 3), camera.transform.localPosition);

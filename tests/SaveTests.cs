@@ -51,18 +51,19 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
-	public void ItemsRegenerateForTimeAwayUpToTheCap()
+	public void ItemsRegenerateForTimeAwayUpToTheCapAtTheNextStart()
 	{
-		new GameObject("StorageManager").AddComponent<StorageManager>().saveBackupFile = false;
+		LoadTables();
 		PData.itemData[0].Count = 1;
 		PData.itemData[1].Count = 14;
-		StorageManager.SetSerializePData(PData.itemData);
+		StorageManager.Instance.Save();
+		Host.Run(1f);
 		// 45 s away at regen level 0 (15 s an item) makes 3 items.
 		PlayerPrefs.SetString(Constants.itemRegenTime, DateTime.Now.AddSeconds(-45).ToString());
-		PData.Init();
 
-		new GameObject("XMLTableManager").AddComponent<XMLTableManager>();
-		Host.Run(0);
+		Host.Reset();
+		PData.Init();
+		LoadTables();
 
 		Assert.Equal(4, PData.itemData[0].Count);
 		Assert.Equal(Constants.ItemMaxCnt, PData.itemData[1].Count);
@@ -72,7 +73,7 @@ public class SaveTests : GameTest
 	[Fact]
 	public void MissingTableWritesItsSampleAndLoadsAsNull()
 	{
-		string sample = "./Assets/Resources/localization/Korean/xml/DialogTableNoSuchDialog.xml";
+		string sample = "./Assets/Resources/localization/Korean/xml/NoSuchDialog.xml";
 		try
 		{
 			Assert.Null(XMLTableManager.Load<XMLTable.DialogTable>("NoSuchDialog"));
@@ -86,12 +87,25 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
-	public void AdjustCodePastItsGroupIsTextNotAThrow()
+	public void AdjustCodePastItsGroupIsEmptyNotAThrow()
 	{
 		LoadTables();
 
 		Assert.Equal("lv3", XMLTable.AdjustCodeTable.GetValue(Constants.AdjustCodeTableType.lv, 3));
-		string past = XMLTable.AdjustCodeTable.GetValue(Constants.AdjustCodeTableType.buyApple, 1);
-		Assert.Contains("ElementAt", past);
+		Assert.Empty(XMLTable.AdjustCodeTable.GetValue(Constants.AdjustCodeTableType.buyApple, 1));
+	}
+
+	[Fact]
+	public void LoadAsyncFillsTheManagersTableField()
+	{
+		XMLTableManager tables = LoadTables();
+		XMLTable.LvTable[] lvTable = tables.lvTable;
+
+		tables.LoadAsync(tables.dialogTable, Constants.intro);
+		tables.LoadAsync(tables.lvTable);
+		Host.Run(0);
+		Assert.Equal(XMLTableManager.Load<XMLTable.DialogTable>(Constants.intro).Length, tables.dialogTable.Length);
+		Assert.NotSame(lvTable, tables.lvTable);
+		Assert.Equal(6, tables.lvTable.Length);
 	}
 }

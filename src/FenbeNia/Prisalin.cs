@@ -27,15 +27,15 @@ namespace FenbeNia
 		{
 			int randomValue = rnd.Next(maxValue);
 			int i = 0;
-			int threshold = rand[0];
+			int threshold = 0;
 
 			for (; i < rand.Length; i++)
 			{
+				threshold += rand[i];
 				if (randomValue < threshold)
 				{
 					return i;
 				}
-				threshold += rand[i + 1];
 			}
 
 			return -1;

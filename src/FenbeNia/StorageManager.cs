@@ -140,12 +140,19 @@ namespace FenbeNia
 		public bool SaveFile(System.Object graph) {
 			string path = getDataPath()+saveDataPlayerFileName;
 			try {
+				// The data is made before the file is opened, so a failed save leaves the last file whole.
+				// With no graph the file holds the PDataBase and PData property tables, as LoadFile reads them.
+				MemoryStream serializationStream = graph != null ? SerializePlayerData(graph) : new MemoryStream();
+				if (graph == null) foreach (Type t in new Type[] { typeof(PDataBase), typeof(PData) }) {
+					PropertyInfo[] properties = t.GetProperties(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static);
+					object[,] table = new object[properties.Length, 2];
+					for (int i = 0; i < properties.Length; i++) { table[i,0] = properties[i].Name; table[i,1] = properties[i].GetValue(null, null); }
+					new BinaryFormatter().Serialize(serializationStream, table);
+				}
+				if (serializationStream == null) { Debug.LogError("stream is null."); return false; }
 				Stream file;
 				file = File.Open(path, FileMode.Create);
-				if (graph != null) {
-					MemoryStream serializationStream = SerializePlayerData(graph);
-					serializationStream.WriteTo(file);
-				}
+				serializationStream.WriteTo(file);
 				file.Close();
 				return true;
 			} catch (Exception e) {Debug.LogError("데이터파일 저장 실패 : " + e); return false;}

@@ -118,9 +118,9 @@ namespace FenbeNia
 			// Without reverse this is the fraction remaining, from 1 down to 0. With reverse it is
 			// the fraction elapsed.
 			if (reverse)
-				return (setTimeSec - RemainingTimeHMS.TotalSeconds) / setTimeSec;
+				return (setTimeSec - RemainingTimeDHMS.TotalSeconds) / setTimeSec;
 
-			return RemainingTimeHMS.TotalSeconds / setTimeSec;
+			return RemainingTimeDHMS.TotalSeconds / setTimeSec;
 		}
 	}
 }

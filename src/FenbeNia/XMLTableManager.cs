@@ -119,9 +119,9 @@ namespace FenbeNia
 		{
 			string filePath = "./Assets/Resources/localization/" + Localization.language + "/xml/";
 
-			// Strips "XMLTable." from the type name, so XMLTable.ItemTable becomes ItemTable. s is
-			// appended as a suffix.
-			string fileName = typeof(T).ToString().Remove(0, tableNamespace.Length + 1) + (s != null ? s : string.Empty);
+			// s, when given, is the whole file name, as Load looks for it. Else "XMLTable." is stripped
+			// from the type name, so XMLTable.ItemTable becomes ItemTable.
+			string fileName = s != null ? s : typeof(T).ToString().Remove(0, tableNamespace.Length + 1);
 
 			XmlSerializer serializer = null;
 			FileStream fs = null;
@@ -190,6 +190,8 @@ namespace FenbeNia
 
 		IEnumerator _LoadAsync<T>(T[] table, string fileName) where T : new()
 		{
+			// Without a file name the table's own name is used, as in Load.
+			if (fileName == null) fileName = typeof(T).ToString().Remove(0, tableNamespace.Length + 1);
 			ResourceRequest rr = Resources.LoadAsync<TextAsset>("localization/" + Localization.language + "/xml/" + fileName);
 
 			Debug.Log(rr.progress);
@@ -210,8 +212,11 @@ namespace FenbeNia
 
 			Debug.Log("[ PrinoTo F/W Log ] " + MethodBase.GetCurrentMethod().DeclaringType + " "
 										 + MethodBase.GetCurrentMethod().Name + " : " + fileName + ".xml");
-			
-			table = data;
+
+			// table is only a copy of the field's reference: the manager's field of this table type
+			// takes the data.
+			foreach (FieldInfo field in GetType().GetFields())
+				if (field.FieldType == typeof(T[])) field.SetValue(this, data);
 		}
 	}
 }

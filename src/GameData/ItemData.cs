@@ -80,7 +80,7 @@ namespace GameData {
 				return false;
 			} else {
 				Count++;
-				if(Count <= 0 && Count % 5 == 0) {
+				if(Count > 0 && Count % 5 == 0) {
 					StorageManager.SetSerializePData(PData.itemData);	
 				}
 			}
@@ -101,13 +101,13 @@ namespace GameData {
 		}
 		
 		/// <summary>
-		/// Adds the exp for table level _lv, saves, then removes one item.
+		/// Adds the exp for table level _lv, removes one item, then saves.
 		/// </summary>
 		public void GetItem(int _lv) {
 			Exp += PrinoToSingletonGameObject<XMLTableManager>.Instance.itemTable[_lv].Exp;
-			StorageManager.SetSerializePData(PData.itemData);
-			
 			Destroy();
+			
+			StorageManager.SetSerializePData(PData.itemData);
 		}
 		
 		/// <summary>

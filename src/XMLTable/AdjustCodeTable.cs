@@ -45,11 +45,10 @@ namespace XMLTable
 					where t.type == (int)type
 					select t).ElementAt(idx).value;
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				// On failure this returns the stack trace as the value, so callers get text, never
-				// an exception.
-				return e.StackTrace;
+				// On failure no code is returned, so callers get an empty value, never an exception.
+				return string.Empty;
 			}
 			
 		}
