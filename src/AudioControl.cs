@@ -12,9 +12,9 @@ public class AudioControl : MonoBehaviour {
 	
 	}
 
-	public void PlayAudio(string s)
+	public void PlayAudio(string audioID)
 	{
 		// overlap is left at true, so the clip plays even if it is already playing.
-		UIManager.AudioPlay(s);
+		UIManager.AudioPlay(audioID);
 	}
 }

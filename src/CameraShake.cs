@@ -23,10 +23,10 @@ public class CameraShake : MonoBehaviour {
 
     private IEnumerator CameraShakeProcess(float shakeTime, float shakeSense)
     {
-        var deltaTime = 0.0f;
-        while (deltaTime < shakeTime)
+        var elapsedTime = 0.0f;
+        while (elapsedTime < shakeTime)
         {
-            deltaTime += Time.deltaTime;
+            elapsedTime += Time.deltaTime;
             var pos = Vector3.zero;
             pos.x = Random.Range(-shakeSense, shakeSense);
             pos.y = Random.Range(-shakeSense, shakeSense);

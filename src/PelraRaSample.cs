@@ -30,7 +30,7 @@ public class PelraRaSample : MonoBehaviour
         // events from the singletons.
         PelraRaPlugin.InitAdComplete += initAdComplete;
 
-        CloudSaveManager.ActionLogin += OnCloudLoin;
+        CloudSaveManager.ActionLogin += OnCloudLogin;
         CloudSaveManager.ActionGameLoadSuccess += OnCloudDataLoadSuccess;
         CloudSaveManager.ActionGameLoadFail += OnCloudDataLoadFail;
     }
@@ -39,14 +39,14 @@ public class PelraRaSample : MonoBehaviour
     {
         PelraRaPlugin.InitAdComplete -= initAdComplete;
 
-        CloudSaveManager.ActionLogin -= OnCloudLoin;
+        CloudSaveManager.ActionLogin -= OnCloudLogin;
         CloudSaveManager.ActionGameLoadSuccess -= OnCloudDataLoadSuccess;
         CloudSaveManager.ActionGameLoadFail -= OnCloudDataLoadFail;
     }
 
-    void OnCloudLoin(bool isSuccess)
+    void OnCloudLogin(bool isSuccess)
     {
-        Debug.Log("OnCloudLoin : " + isSuccess);
+        Debug.Log("OnCloudLogin : " + isSuccess);
     }
 
     /// <summary>
@@ -65,9 +65,9 @@ public class PelraRaSample : MonoBehaviour
         Debug.Log("OnCloudDataLoadFail");
     }
 
-    void initAdComplete(bool flag)
+    void initAdComplete(bool isInitSuccess)
     {
-        Debug.Log("initAdComplete : " + flag);
+        Debug.Log("initAdComplete : " + isInitSuccess);
     }
 
     void OnGUI()

@@ -143,13 +143,13 @@ public class UIManager : UIManagerBase<UIManager> {
 
 	// Twitter
 	void TwitterTextSend(string message) {
-		if(!IsTwitterAuntifivated)
+		if(!IsTwitterAuthenticated)
 			Singleton<AndroidTwitterManager>.Instance.AuthenticateUser();
 		else
 			Singleton<AndroidTwitterManager>.Instance.Post(message);
 	}
 	void TwitterImageSend(string message, Texture2D tex) {
-		if(!IsTwitterAuntifivated)
+		if(!IsTwitterAuthenticated)
 			Singleton<AndroidTwitterManager>.Instance.AuthenticateUser();
 		else 
 			Singleton<AndroidTwitterManager>.Instance.Post(message, tex);
@@ -159,12 +159,12 @@ public class UIManager : UIManagerBase<UIManager> {
 		Debug.Log("OnTwitterInit : " + res.IsSucceeded);
 	}
 
-	private static bool IsTwitterAuntifivated = false;
+	private static bool IsTwitterAuthenticated = false;
 	public string lastGUIName;
 	void OnTwitterAuth(TWResult res) {
 		Debug.Log("OnTwitterAuth : " + res.IsSucceeded);
 		if(res.IsSucceeded) {
-			IsTwitterAuntifivated = true;
+			IsTwitterAuthenticated = true;
 			GameObject gui = new GameObject(lastGUIName);
 			OnClick(gui);
 			Destroy(gui);
@@ -245,8 +245,8 @@ public class UIManager : UIManagerBase<UIManager> {
 		SA.Common.Pattern.Singleton<AndroidTwitterManager>.Instance.Init();
 	}
 
-	void initAdComplete (bool flag) {
-		print("initAdComplete:"+flag);
+	void initAdComplete (bool isInitSuccess) {
+		print("initAdComplete:"+isInitSuccess);
 		LoadLevel (Scene.intro,false);
 	}
 
@@ -308,8 +308,8 @@ public class UIManager : UIManagerBase<UIManager> {
 		AndroidJavaObject objActivity = classPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		
 		AndroidJavaClass classUri = new AndroidJavaClass("android.net.Uri");
-		AndroidJavaObject objIntent2 = new AndroidJavaObject("java.io.File", "/storage/emulated/0/DCIM/Camera/" + fileName);
-		AndroidJavaObject objIntent = new AndroidJavaObject("android.content.Intent", new object[2]{"android.intent.ACTION_MEDIA_SCANNER_SCAN_FILE", classUri.CallStatic<AndroidJavaObject>("fromFile", objIntent2)});
+		AndroidJavaObject objFile = new AndroidJavaObject("java.io.File", "/storage/emulated/0/DCIM/Camera/" + fileName);
+		AndroidJavaObject objIntent = new AndroidJavaObject("android.content.Intent", new object[2]{"android.intent.ACTION_MEDIA_SCANNER_SCAN_FILE", classUri.CallStatic<AndroidJavaObject>("fromFile", objFile)});
 		objActivity.Call ("sendBroadcast", objIntent);
 
 		print("/storage/emulated/0/DCIM/Camera/" + fileName);

@@ -116,14 +116,14 @@ public class UI_Ingame : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the resume case (b == false) is handled. It refreshes labels that depend on currency or
+    /// Only the resume case (pause == false) is handled. It refreshes labels that depend on currency or
     /// timers, since these may have changed while the app was in the background.
     /// </summary>
-    void OnApplicationPause(bool b)
+    void OnApplicationPause(bool pause)
     {
-        if (b == false)
+        if (pause == false)
         {
-            print("OnApplicationPause : " + b);
+            print("OnApplicationPause : " + pause);
             // A resume can arrive before the level table is loaded. Every refresh below indexes
             // lvTable, so they are skipped until it exists.
             if (XMLTableManager.Instance.lvTable == null) return;
@@ -1343,22 +1343,22 @@ public class UI_Ingame : MonoBehaviour
     /// In the char field, "0" means no character, "1" means the player character in slot 0, and any
     /// other value names a side-character texture.
     /// </summary>
-    void Dialog_SetChar(string chars, int dirs)
+    void Dialog_SetChar(string charId, int dir)
     {
-        if (chars == "0")
+        if (charId == "0")
         {
 
         }
-        else if (chars == "1")
+        else if (charId == "1")
         {
             dialog_char[0].SetActive(true);
-            if (dirs == (int)Constants.DialogDirType.left)
+            if (dir == (int)Constants.DialogDirType.left)
             {
                 dialog_char[0].transform.localPosition = new Vector2(
                     -175,
                     100);
             }
-            else if (dirs == (int)Constants.DialogDirType.right)
+            else if (dir == (int)Constants.DialogDirType.right)
             {
                 dialog_char[0].transform.localPosition = new Vector2(
                     175,
@@ -1377,12 +1377,12 @@ public class UI_Ingame : MonoBehaviour
         {
             if (dialog_char[1].activeSelf == false)
             {
-                Dialog_SetSubChar(chars, dirs);
+                Dialog_SetSubChar(charId, dir);
 
             }
             else
             {
-                Dialog_SetSubChar(chars, dirs);
+                Dialog_SetSubChar(charId, dir);
 
             }
         }
@@ -1392,27 +1392,27 @@ public class UI_Ingame : MonoBehaviour
     /// A side character on the left goes in slot 1, any other direction in slot 2. Two character
     /// ids get their own idle tween. All others have both tweens turned off.
     /// </summary>
-    void Dialog_SetSubChar(string chars, int dirs, GameObject goChar = null)
+    void Dialog_SetSubChar(string charId, int dir, GameObject goChar = null)
     {
-        if (dirs == (int)Constants.DialogDirType.left)
+        if (dir == (int)Constants.DialogDirType.left)
         {
-            dialog_char[1].GetComponent<UITexture>().mainTexture = Resources.Load("dialogChar/" + chars) as Texture;
+            dialog_char[1].GetComponent<UITexture>().mainTexture = Resources.Load("dialogChar/" + charId) as Texture;
             dialog_char[1].SetActive(true);
             goChar = dialog_char[1];
         }
         else
         {
-            dialog_char[2].GetComponent<UITexture>().mainTexture = Resources.Load("dialogChar/" + chars) as Texture;
+            dialog_char[2].GetComponent<UITexture>().mainTexture = Resources.Load("dialogChar/" + charId) as Texture;
             dialog_char[2].SetActive(true);
             goChar = dialog_char[2];
         }
 
-        if (chars == Constants.f_5_0)
+        if (charId == Constants.f_5_0)
         {
             goChar.GetComponent<TweenRotation>().enabled = true;
             goChar.GetComponent<TweenPosition>().enabled = false;
         }
-        else if (chars == Constants.f_6_0)
+        else if (charId == Constants.f_6_0)
         {
             goChar.GetComponent<TweenRotation>().enabled = false;
             goChar.GetComponent<TweenPosition>().enabled = true;

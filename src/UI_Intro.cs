@@ -117,11 +117,11 @@ public partial class UI_Intro : MonoBehaviour
 		}
 	}
 	
-	void OnApplicationPause(bool b)
+	void OnApplicationPause(bool pause)
 	{
-		if (b == false)
+		if (pause == false)
 		{
-			print("OnApplicationPause : " + b);
+			print("OnApplicationPause : " + pause);
 			
 			// Refreshes the popup when the app resumes, so a balance or event clear earned while
 			// paused shows at once.

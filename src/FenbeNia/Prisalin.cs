@@ -20,18 +20,18 @@ namespace FenbeNia
 		/// 등장 확률이 있는 인덱스를 배열로 넣으면,
 		/// randomValue와 대조하여 인덱스를 돌려준다.
 		/// </summary>
-		/// <param name="rand"></param>
-		/// <param name="randomValue"></param>
+		/// <param name="weights"></param>
+		/// <param name="maxValue"></param>
 		/// <returns></returns>
-		static public int GetRndChcIdx(int[] rand, int maxValue)
+		static public int GetRndChcIdx(int[] weights, int maxValue)
 		{
 			int randomValue = rnd.Next(maxValue);
 			int i = 0;
 			int threshold = 0;
 
-			for (; i < rand.Length; i++)
+			for (; i < weights.Length; i++)
 			{
-				threshold += rand[i];
+				threshold += weights[i];
 				if (randomValue < threshold)
 				{
 					return i;
@@ -100,15 +100,15 @@ namespace FenbeNia
 		{
 			if (idx == 0)
 			{
-				return bitArray = bitArray | 1;
+				return bitArray | 1;
 			}
 
-			int i = 2;
-			int bitInt = 1;
+			int mask = 2;
+			int bit = 1;
 
-			for (; bitInt < idx; bitInt++, i *= 2) ;
+			for (; bit < idx; bit++, mask *= 2) ;
 
-			return bitArray = bitArray | i;
+			return bitArray | mask;
 		}
 
 		static public int StringRemoveStartToInt(string source, string word)

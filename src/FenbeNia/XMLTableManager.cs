@@ -66,11 +66,11 @@ namespace FenbeNia
 			}
 			else
 			{
-				object obj = StorageManager.GetSerializePData(PData.itemData);
+				object savedItemData = StorageManager.GetSerializePData(PData.itemData);
 
-				if (obj != null)
+				if (savedItemData != null)
 				{
-					PData.itemData = (GameData.ItemData[])obj;
+					PData.itemData = (GameData.ItemData[])savedItemData;
 				}
 
 				// GetInt returns 0 when the key has never been saved.
