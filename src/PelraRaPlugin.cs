@@ -171,8 +171,7 @@ public class PelraRaPlugin : Singleton<PelraRaPlugin>
             // seconds.
             timeOut--;
 
-            int process = 0;
-            process = Android.Call<int>("getInitLibrary");
+            int process = Android.Call<int>("getInitLibrary");
             switch (process)
             {
                 case 1: isInitSuccess = true; break; //connect sucess

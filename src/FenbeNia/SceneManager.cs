@@ -34,7 +34,6 @@ namespace FenbeNia
 
 			isLoading = true;
 
-			AsyncOperation async = null;
 			if(add) {
 				Application.LoadLevelAdditive(levelName);
 			}
@@ -44,7 +43,7 @@ namespace FenbeNia
 				Destroy(curRoot);
 			}
 
-			yield return async;
+			yield return null;
 
 			isLoading = false;
 			// Expects the new scene's root to be named "UI Root(" + levelName + ")", for example

@@ -198,7 +198,7 @@ namespace FenbeNia
 		/// <param name="prefab"></param>
 		public static GameObject AddChildParticle(GameObject parent, GameObject prefab)
 		{
-			GameObject go = GameObject.Instantiate(prefab) as GameObject;
+			GameObject go = GameObject.Instantiate(prefab);
 
 			// With a null parent, the instance stays at the scene root in its prefab position.
 			if (go != null && parent != null)
