@@ -283,8 +283,8 @@ public class Constants
 	/// </summary>
 	public static string[] GetLvTitleInfo() {
 		string[] temp = lvTitleInfo[0];
-		if(PData.itemData[3].Exp >= lvTitleExp[1])		temp = lvTitleInfo[2];
-		else if(PData.itemData[3].Exp >= lvTitleExp[0])	temp = lvTitleInfo[1];
+		if(PData.itemData[(int)CurTab.cta].Exp >= lvTitleExp[1])		temp = lvTitleInfo[2];
+		else if(PData.itemData[(int)CurTab.cta].Exp >= lvTitleExp[0])	temp = lvTitleInfo[1];
 		return temp;
 	}
 

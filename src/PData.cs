@@ -237,12 +237,12 @@ public partial class PData : PDataBase
 		else if(PData.Lv >= 6) {
 			// Values 0, 1 and 2 follow the order of the FinalType enum: 0 below 700 exp, 1 from
 			// 700, 2 from 2000.
-			PData.charSetData.finalType = 0;
-			if(PData.itemData[3].Exp >= Constants.lvTitleExp[1]) {
-				PData.charSetData.finalType = 2;
+			PData.charSetData.finalType = (int)Constants.FinalType.화떡녀;
+			if(PData.itemData[(int)Constants.CurTab.cta].Exp >= Constants.lvTitleExp[1]) {
+				PData.charSetData.finalType = (int)Constants.FinalType.성괴녀;
 			}
-			else if(PData.itemData[3].Exp >= Constants.lvTitleExp[0]) {
-				PData.charSetData.finalType = 1;
+			else if(PData.itemData[(int)Constants.CurTab.cta].Exp >= Constants.lvTitleExp[0]) {
+				PData.charSetData.finalType = (int)Constants.FinalType.존예보스;
 			}
 		}
 		// Stores the look for this level in gallery slot Lv - 2; level 6 uses slot 4.

@@ -63,7 +63,7 @@ public class PDataBase
     public static void ClearAssetEvent(int idx, int rewardIdx) {
 		if(isClearAssetEvent[idx]) return;
 
-		asset[0].Value += Constants.EventReward[rewardIdx];
+		asset[(int)AssetInfo.Type.COIN].Value += Constants.EventReward[rewardIdx];
 		
 		isClearAssetEvent[idx] = true;
         

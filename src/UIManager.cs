@@ -120,22 +120,22 @@ public class UIManager : UIManagerBase<UIManager> {
 
 	void AssetChgEvent(int idx) {
 		switch (idx) {
-			case 3://Twitter
+			case (int)Constants.AssetEvent.rec_twitter://Twitter
 				print("rec twitter");
 				TwitterTextSend(Constants.kasMent[1]);
 				break;
-			case 4://kakaostory
+			case (int)Constants.AssetEvent.sub_kkoStory://kakaostory
 				print("subscribe kko story");
-				if (!PDataBase.isClearAssetEvent[4]) {
+				if (!PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.sub_kkoStory]) {
 					Application.OpenURL("https://story.kakao.com/ch/example_game/app");
-					PDataBase.ClearAssetEvent(4, 0);
+					PDataBase.ClearAssetEvent((int)Constants.AssetEvent.sub_kkoStory, 0);
 				}
 				break;
-			case 5://facebook
+			case (int)Constants.AssetEvent.sub_facebook://facebook
 				print("subscribe facebook");
-				if (!PDataBase.isClearAssetEvent[5]) {
+				if (!PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.sub_facebook]) {
 					Application.OpenURL("https://www.facebook.com/examplegame?fref=ts/app");
-					PDataBase.ClearAssetEvent(5, 0);
+					PDataBase.ClearAssetEvent((int)Constants.AssetEvent.sub_facebook, 0);
 				}
 				break;
 		}
@@ -176,7 +176,7 @@ public class UIManager : UIManagerBase<UIManager> {
 	void OnTwitterPost(TWResult res) {
 		Debug.Log("OnTwitterPost : " + res.IsSucceeded);
 		if(res.IsSucceeded) {
-			PDataBase.ClearAssetEvent(3, 0);
+			PDataBase.ClearAssetEvent((int)Constants.AssetEvent.rec_twitter, 0);
 			if(FindObjectOfType<UI_Ingame>()){
 				FindObjectOfType<UI_Ingame>().UpdateHUD();
 				FindObjectOfType<UI_Ingame>().AssetChgPu_UpdateUI();
@@ -193,7 +193,7 @@ public class UIManager : UIManagerBase<UIManager> {
 
 	void OfferwallSuccess(int point) {
 		Debug.Log("give point : " + point);
-		PDataBase.asset[0].Value4Save += point;
+		PDataBase.asset[(int)AssetInfo.Type.COIN].Value4Save += point;
 		if(FindObjectOfType<UI_Ingame>()){
 			FindObjectOfType<UI_Ingame>().UpdateHUD();
 			FindObjectOfType<UI_Ingame>().AssetChgPu_UpdateUI();

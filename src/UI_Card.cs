@@ -33,7 +33,7 @@ public class UI_Card : MonoBehaviour {
 		
         // Button sprite is one-based: type 0 uses "card_p7_1".
         btnCard.normalSprite     = "card_p7_" + (type + 1);
-        lblInfo[0].text = Constants.itemName[type][0] + " " + PData.Lv + Localization.Get("text0");	// text0 : 단계
+        lblInfo[0].text = Constants.itemName[type][(int)Constants.ItemNameInfo.text] + " " + PData.Lv + Localization.Get("text0");	// text0 : 단계
         lblInfo[1].text = PData.cardData[type].nameString;
 		
         SetSprite(type);
@@ -46,7 +46,7 @@ public class UI_Card : MonoBehaviour {
 
         // At level 3 the hair card takes the last character of the current hair sprite, so its
         // variant matches the look already worn.
-        if( PData.Lv == 3 && type == 0 && PData.charSetData.hair[0] != null ) {
+        if( PData.Lv == 3 && type == (int)Constants.Tab.헤어 && PData.charSetData.hair[0] != null ) {
 
             print(PData.charSetData.hair[0]);
             print(PData.charSetData.hair[0].Substring(PData.charSetData.hair[0].Length - 1));

@@ -188,18 +188,18 @@ public class UI_Char : MonoBehaviour {
 		// UI_Ingame.finalCharTxSource; the others draw the saved layers.
 		switch((Constants.FinalType) cData.finalType) {
 		case Constants.FinalType.화떡녀:
-			charType[0].SetActive(false);
-			charType[1].SetActive(true);
-			charType[1].GetComponent<UITexture>().mainTexture = FindObjectOfType<UI_Ingame>().finalCharTxSource[0];
+			charType[(int)CharGroup.Slot].SetActive(false);
+			charType[(int)CharGroup.Ending].SetActive(true);
+			charType[(int)CharGroup.Ending].GetComponent<UITexture>().mainTexture = FindObjectOfType<UI_Ingame>().finalCharTxSource[(int)Constants.FinalType.화떡녀];
 			break;
 		case Constants.FinalType.존예보스:
-			charType[0].SetActive(false);
-			charType[1].SetActive(true);
-			charType[1].GetComponent<UITexture>().mainTexture = FindObjectOfType<UI_Ingame>().finalCharTxSource[1];
+			charType[(int)CharGroup.Slot].SetActive(false);
+			charType[(int)CharGroup.Ending].SetActive(true);
+			charType[(int)CharGroup.Ending].GetComponent<UITexture>().mainTexture = FindObjectOfType<UI_Ingame>().finalCharTxSource[(int)Constants.FinalType.존예보스];
 			break;
 		case Constants.FinalType.성괴녀:
 		case Constants.FinalType.none:
-			charType[0].SetActive(true);
+			charType[(int)CharGroup.Slot].SetActive(true);
 			
 			SetBasicCharUI((int) Constants.Chapter.수선화);
 			

@@ -140,7 +140,7 @@ public class UI_Ingame : MonoBehaviour
         // 600–680 window that Main_CheckFinalGuide watches.
         if (Prisalin.IsDebugBuild(true) == true)
         {
-            PData.itemData[3].Exp = 590;
+            PData.itemData[(int)Constants.CurTab.cta].Exp = 590;
         }
     }
 
@@ -447,7 +447,7 @@ public class UI_Ingame : MonoBehaviour
             case Panel.tutorial:
                 // Closing the upgrade tutorial (index 1) leads straight into the upgrade popup it
                 // describes.
-                if (tutorial_tutorialIdx == 1)
+                if (tutorial_tutorialIdx == (int)Constants.Tutorial.upgrade)
                 {
                     InitPanel(Panel.upgradePu);
                 }
@@ -561,7 +561,7 @@ public class UI_Ingame : MonoBehaviour
 
         // Currency uses "n0": grouped thousands, no decimals. For example 1234567 shows as
         // "1,234,567" in an en-US culture.
-        lblHUD[(int)Constants.HUDInfo.Asset].text = PDataBase.asset[0].Value.ToString("n0");
+        lblHUD[(int)Constants.HUDInfo.Asset].text = PDataBase.asset[(int)AssetInfo.Type.COIN].Value.ToString("n0");
     }
 
     /// <summary>
@@ -760,7 +760,7 @@ public class UI_Ingame : MonoBehaviour
         // Random.Range(0, 100) gives 0..99. Comparing with <= means a table value of p succeeds in
         // p + 1 out of 100 cases. For example 30 gives 31%, and 0 still succeeds once in 100.
         int randomPercent = UnityEngine.Random.Range(0, 100);
-        if (randomPercent <= int.Parse(Constants.appleTable[PData.AppleLv][0]))
+        if (randomPercent <= int.Parse(Constants.appleTable[PData.AppleLv][(int)Constants.AppleTableInfo.percent]))
         {
             UIManager.SetActive(applePu_GoTypeChar, (int)Constants.ApplePuTypeChar.o);
             UIManager.SetActive(applePu_GoTypeResult, (int)Constants.ApplePuTypeResult.o);
@@ -863,7 +863,7 @@ public class UI_Ingame : MonoBehaviour
     {
         foreach (var item in assetChgPu_LblPDAsset)
         {
-            item.text = PDataBase.asset[0].ValueToString;
+            item.text = PDataBase.asset[(int)AssetInfo.Type.COIN].ValueToString;
         }
 
         if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.rec_facebook])
@@ -1370,7 +1370,7 @@ public class UI_Ingame : MonoBehaviour
             if ((dialog_EndingIdx == 5 && dialog_curIdx >= 36)
                 || (dialog_EndingIdx == 9 && dialog_curIdx >= 35))
             {
-                dialog_char[0].GetComponent<UI_Char>().SetBasicCharUI(0);
+                dialog_char[0].GetComponent<UI_Char>().SetBasicCharUI((int)Constants.Chapter.씨앗);
             }
         }
         else
@@ -1523,7 +1523,7 @@ public class UI_Ingame : MonoBehaviour
                 ClosePanel();
                 dialog_GoHUD.SetActive(true);
                 Main_CheckDailyReward();
-                if (PDataBase.isClearTutorial[0] == false)
+                if (PDataBase.isClearTutorial[(int)Constants.Tutorial.main] == false)
                 {
                     InitPanel(Panel.tutorialPage);
                 }
@@ -2528,7 +2528,7 @@ public class UI_Ingame : MonoBehaviour
         {
             // Claiming the daily reward records the time, adds DailyReward to asset 0 and saves.
             PData.dailyReward = System.DateTime.Now;
-            PDataBase.asset[0].Value += Constants.DailyReward;
+            PDataBase.asset[(int)AssetInfo.Type.COIN].Value += Constants.DailyReward;
             StorageManager.Instance.Save(StorageManager.SaveData.All);
             UpdateHUD();
             main_GoPuDaily.SetActive(false);
@@ -3194,7 +3194,7 @@ public class UI_Ingame : MonoBehaviour
         }
         else if (gui.name == Constants.gameStart)
         {
-            PDataBase.ClearTutorial(0);
+            PDataBase.ClearTutorial((int)Constants.Tutorial.main);
             ClosePanel();
             PelraRaPlugin.Instance.showBannerInGame(BC21ADLib.IsClosedADFront, BC21ADLib.IsActiveADMid);
         }
@@ -3244,7 +3244,7 @@ public class UI_Ingame : MonoBehaviour
     {
         goPanel.transform.FindChild("Panel_" + Panel.upgradePu.ToString()).gameObject.SetActive(true);
 
-        UpgradePu_SetActive(0);
+        UpgradePu_SetActive((int)Constants.UpgradePuType.Idle);
         UpgradePu_UpdateInfo();
 
         foreach (GameObject item in upgradePu_GoBtnFree)
@@ -3276,7 +3276,7 @@ public class UI_Ingame : MonoBehaviour
         }
         else if (gui.name == Constants.ok)
         {
-            UpgradePu_SetActive(0);
+            UpgradePu_SetActive((int)Constants.UpgradePuType.Idle);
         }
         else if (gui.name.Contains(Constants.upgrade))
         {
@@ -3348,12 +3348,12 @@ public class UI_Ingame : MonoBehaviour
         upgradePu_LblLvup[2].text = XMLTableManager.Instance.itemTable[PData.itemData[type].Lv].
             descPu;
 
-        UpgradePu_SetActive(1);
+        UpgradePu_SetActive((int)Constants.UpgradePuType.Lvup);
         UIManager.AudioPlay("effect_itemupgrade_applepopup", true);
         BecomeOfferwallAds.Instance.SendRetention("item upgrade : " + Constants.GetItemTypeName(type) + (PData.itemData[type].Lv + 1));
 
-        // Adjust event types for upgrades start at offset 2 plus the item type.
-        com.adjust.sdk.AdjustEvent adjustEvent = new com.adjust.sdk.AdjustEvent(XMLTable.AdjustCodeTable.GetValue((Constants.AdjustCodeTableType)(2 + type), PData.itemData[type].Lv));
+        // Adjust event types for upgrades start at hair plus the item type.
+        com.adjust.sdk.AdjustEvent adjustEvent = new com.adjust.sdk.AdjustEvent(XMLTable.AdjustCodeTable.GetValue((Constants.AdjustCodeTableType)((int)Constants.AdjustCodeTableType.hair + type), PData.itemData[type].Lv));
         com.adjust.sdk.Adjust.trackEvent(adjustEvent);
     }
 
@@ -3372,14 +3372,14 @@ public class UI_Ingame : MonoBehaviour
         {
             BecomeOfferwallAds.Instance.SendRetention("item upgrade : " + Constants.GetItemTypeName(type) + (PData.ItemRegenLv + 1));
 
-            com.adjust.sdk.AdjustEvent adjustEvent = new com.adjust.sdk.AdjustEvent(XMLTable.AdjustCodeTable.GetValue((Constants.AdjustCodeTableType)(2 + type), PData.ItemRegenLv));
+            com.adjust.sdk.AdjustEvent adjustEvent = new com.adjust.sdk.AdjustEvent(XMLTable.AdjustCodeTable.GetValue((Constants.AdjustCodeTableType)((int)Constants.AdjustCodeTableType.hair + type), PData.ItemRegenLv));
             com.adjust.sdk.Adjust.trackEvent(adjustEvent);
         }
         else if (type == (int)Constants.CurTab.apple)
         {
             BecomeOfferwallAds.Instance.SendRetention("item upgrade : " + Constants.GetItemTypeName(type) + (PData.AppleLv + 1));
 
-            com.adjust.sdk.AdjustEvent adjustEvent = new com.adjust.sdk.AdjustEvent(XMLTable.AdjustCodeTable.GetValue((Constants.AdjustCodeTableType)(2 + type), PData.AppleLv));
+            com.adjust.sdk.AdjustEvent adjustEvent = new com.adjust.sdk.AdjustEvent(XMLTable.AdjustCodeTable.GetValue((Constants.AdjustCodeTableType)((int)Constants.AdjustCodeTableType.hair + type), PData.AppleLv));
             com.adjust.sdk.Adjust.trackEvent(adjustEvent);
         }
     }
@@ -3389,7 +3389,7 @@ public class UI_Ingame : MonoBehaviour
     /// </summary>
     public void UpgradePu_UpdateInfo()
     {
-        upgradePu_LblPdAsset.text = PDataBase.asset[0].ValueToString;
+        upgradePu_LblPdAsset.text = PDataBase.asset[(int)AssetInfo.Type.COIN].ValueToString;
         for (int i = 0; i < upgradePu_SpItem.Length; i++)
         {
             upgradePu_LblLv[i].text = "LV." + (PData.itemData[i].Lv + 1);
@@ -3419,7 +3419,7 @@ public class UI_Ingame : MonoBehaviour
         }
         else
         {
-            upgradePu_LblPrice[(int)Constants.CurTab.cta].text = int.Parse(Constants.itemRegenTable[PData.ItemRegenLv + 1][1]).ToString("n0");
+            upgradePu_LblPrice[(int)Constants.CurTab.cta].text = int.Parse(Constants.itemRegenTable[PData.ItemRegenLv + 1][(int)Constants.ItemRegenTable.price]).ToString("n0");
         }
 
         // apple

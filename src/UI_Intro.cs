@@ -170,9 +170,9 @@ public partial class UI_Intro : MonoBehaviour
 		
 		// Event slots 2 to 5 map to clear markers 0 to 3; flags are only set, never reset here, so
 		// a marker stays on once shown.
-		if (PDataBase.isClearAssetEvent[2])		assetChgPu_GoClear[0].SetActive(true);
-		if (PDataBase.isClearAssetEvent[3])		assetChgPu_GoClear[1].SetActive(true);
-		if (PDataBase.isClearAssetEvent[4])		assetChgPu_GoClear[2].SetActive(true);
-		if (PDataBase.isClearAssetEvent[5])		assetChgPu_GoClear[3].SetActive(true);
+		if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.rec_facebook])		assetChgPu_GoClear[0].SetActive(true);
+		if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.rec_twitter])		assetChgPu_GoClear[1].SetActive(true);
+		if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.sub_kkoStory])		assetChgPu_GoClear[2].SetActive(true);
+		if (PDataBase.isClearAssetEvent[(int)Constants.AssetEvent.sub_facebook])		assetChgPu_GoClear[3].SetActive(true);
 	}
 }

@@ -47,7 +47,7 @@ public class UI_Item : MonoBehaviour
 		// Parent name "tab<n>" gives the index, e.g. "tab2" gives 2.
 		idx = transform.parent.name.StringRemoveStartToInt("tab");
 		
-		if (idx == 3)
+		if (idx == (int)Constants.CurTab.cta)
 		{
 			// Tab 3 is mixed: picks hair, face or fashion at random (0 to 2, upper bound
 			// excluded).
@@ -179,11 +179,11 @@ public class UI_Item : MonoBehaviour
 	
 	public void GetItem()
 	{
-		if (FindObjectOfType<UI_Ingame>().curTab == 3)
+		if (FindObjectOfType<UI_Ingame>().curTab == (int)Constants.CurTab.cta)
 		{
 			// On tab 3 the reward goes to item entry 3, not the randomly picked category, though
 			// the level came from that category.
-			PData.itemData[3].GetItem(lv);			
+			PData.itemData[(int)Constants.CurTab.cta].GetItem(lv);			
 		}
 		else
 		{
@@ -204,7 +204,7 @@ public class UI_Item : MonoBehaviour
 		}
 		
 		// Tab 3 pickups give no gold animation or gold reward.
-		if (FindObjectOfType<UI_Ingame>().curTab == 3)
+		if (FindObjectOfType<UI_Ingame>().curTab == (int)Constants.CurTab.cta)
 		{
 			return;
 		}

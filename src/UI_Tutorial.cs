@@ -46,11 +46,11 @@ public partial class UI_Tutorial : MonoBehaviour
 			
 		}else if (gui.name == "gameStart")
 		{
-			// The scene load is requested first, then tutorial 0 is marked cleared, so it is not
+			// The scene load is requested first, then the main tutorial is marked cleared, so it is not
 			// shown again.
 			PrinoToSingletonNewGameObject<UIManager>.Instance.LoadLevel(UIManager.Scene.intro, false);
 			
-			PDataBase.ClearTutorial(0);
+			PDataBase.ClearTutorial((int)Constants.Tutorial.main);
 		}
 		else if (gui.name.Contains("asdf"))
 		{

@@ -43,13 +43,13 @@ namespace FenbeNia
 		private void OnGUI() {		
 			if(Prisalin.IsDebugBuild(true)) {
 				if(GUI.Button(new Rect(Screen.width-100,0,100,50), "++Gold")) {
-					PDataBase.asset[0].Value += 10000;
+					PDataBase.asset[(int)AssetInfo.Type.COIN].Value += 10000;
 					if(FindObjectOfType<UI_Ingame>()) {
 						FindObjectOfType<UI_Ingame>().UpdateHUD();
 					}
 				}
 				if(GUI.Button(new Rect(Screen.width-100,50,100,50), "++Cash")) {
-					PDataBase.asset[1].Value += 10000;
+					PDataBase.asset[(int)AssetInfo.Type.CASH].Value += 10000;
 				}
 				
 				if(GUI.Button(new Rect(Screen.width-200,0,100,50), "++EXP")) {

@@ -22,9 +22,9 @@ namespace GameData {
 				
 				// Type 0 is hair, 1 is face, and any other value falls through to the style table.
 				switch(type) {
-				case 0:
+				case (int)Constants.Tab.헤어:
 					return hairCardTable.Name[PData.preCardDataIdx[type]][idx];
-				case 1:
+				case (int)Constants.Tab.얼굴:
 					return faceCardTable.Name[PData.preCardDataIdx[type]][idx];
 				default:
 					return styleCardTable.Name[PData.preCardDataIdx[type]][idx];
@@ -43,9 +43,9 @@ namespace GameData {
 				XMLTable.StyleCardTable styleCardTable = FenbeNia.PrinoToSingletonGameObject<FenbeNia.XMLTableManager>.Instance.styleCardTable[PData.Lv];
 				
 				switch(type) {
-				case 0:
+				case (int)Constants.Tab.헤어:
 					return hairCardTable.ImgFileName[PData.preCardDataIdx[type]][idx];
-				case 1:
+				case (int)Constants.Tab.얼굴:
 					return faceCardTable.ImgFileName[PData.preCardDataIdx[type]][idx];
 				default:
 					return styleCardTable.ImgFileName[PData.preCardDataIdx[type]][idx];

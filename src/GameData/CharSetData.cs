@@ -8,13 +8,13 @@ namespace GameData {
 			face = new string[3];
 			hair = new string[3];
 			style = new string[4];
-			finalType = 3;
+			finalType = (int)Constants.FinalType.none;
 		}
 		
 		/// <summary>
 		/// Stores the given arrays by reference, not as copies.
 		/// </summary>
-		public CharSetData(string[] _face, string[] _hair, string[] _style, int _finalType = 3) {
+		public CharSetData(string[] _face, string[] _hair, string[] _style, int _finalType = (int)Constants.FinalType.none) {
 			face = _face;
 			hair = _hair;
 			style = _style;

@@ -35,7 +35,7 @@ namespace GameData {
 			charSetData[_idx].style[3] = PData.charSetData.style[3];
 			
 			// finalType is only copied into the last slot, index 4.
-			if(_idx >= 4) {
+			if(_idx >= (int)UI_Char.Type.Final) {
 				charSetData[_idx].finalType = PData.charSetData.finalType;
 			}
 		}

@@ -127,7 +127,7 @@ namespace GameData {
 		/// current player level, checked only up to level 5.
 		/// </summary>
 		public bool IsMaxExp() {
-			if(idx == 3) {
+			if(idx == (int)Constants.CurTab.cta) {
 				return false;
 			} else if(PData.Lv <= 5 && Exp >= PrinoToSingletonGameObject<XMLTableManager>.Instance.lvTable[PData.Lv].ReqBP) {
 				return true; 
