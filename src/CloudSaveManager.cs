@@ -66,7 +66,7 @@ public class CloudSaveManager : Singleton<CloudSaveManager> {
         Debug.Log("Save DataLength : " + saveData.Length);
         if(GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED) 
         {
-            StartCoroutine(MakeScreenshotAndSaveGameData(saveData));
+            StartCoroutine(SaveGameData(saveData));
         } else {
             Debug.Log("GooglePlayConnection.State : " + GooglePlayConnection.State.ToString());
         }
@@ -135,7 +135,7 @@ public class CloudSaveManager : Singleton<CloudSaveManager> {
     private void ActionGameSaveLoaded(GP_SpanshotLoadResult result) {
         if(result.IsSucceeded) {
             // The description field carries the date string written by
-            // MakeScreenshotAndSaveGameData.
+            // SaveGameData.
             ActionGameLoadSuccess(result.Snapshot.stringData, result.Snapshot.meta.Description, result.Snapshot.meta.LastModifiedTimestamp);
         } else {
             ActionGameLoadFail();
@@ -194,7 +194,7 @@ public class CloudSaveManager : Singleton<CloudSaveManager> {
 
 
 
-	private IEnumerator MakeScreenshotAndSaveGameData(string saveData) {
+	private IEnumerator SaveGameData(string saveData) {
 		// Waits for the end of the frame before building and sending the save.
 		yield return new WaitForEndOfFrame();
         

@@ -2959,7 +2959,7 @@ public class UI_Ingame : MonoBehaviour
         }
 
         // One card slot for each item tab that has a card. The style-up button appears only when
-        // all cta tabs are filled.
+        // every item tab before cta has one.
         int cardMax = 0;
         for (int i = 0; i < room_GoCardParent.Length; i++)
         {
